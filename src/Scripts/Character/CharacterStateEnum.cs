@@ -1,0 +1,7 @@
+namespace ProjectAsteroid
+{
+    public enum CharacterStateEnum
+    {
+        Dodge
+    }
+}

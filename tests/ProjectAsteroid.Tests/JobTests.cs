@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using ProjectAsteroid.Host;
+using UnityEngine;
+using Xunit;
+
+// The engine's scene, input and time are one per process, as in Unity.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ProjectAsteroid.Tests
+{
+    public class JobTests
+    {
+        private readonly Scene scene = new Scene();
+
+        private void RunFrames(int count, string line)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                scene.Run(line);
+            }
+        }
+
+        [Fact]
+        public void KeysSetTheMoveFlagsAndOppositeKeysCancel()
+        {
+            scene.Run("W D");
+            Assert.True(scene.Actions.MoveForward && scene.Actions.MoveRight);
+            Assert.False(scene.Actions.MoveBack || scene.Actions.MoveLeft);
+            scene.Run("W S D A");
+            Assert.False(scene.Actions.MoveForward || scene.Actions.MoveBack || scene.Actions.MoveRight || scene.Actions.MoveLeft);
+        }
+
+        [Fact]
+        public void JumpAndDodgeHoldForTheFirstFrameOnlyWhileCrouchHolds()
+        {
+            scene.Run("Space LeftShift C");
+            Assert.True(scene.Actions.Jump && scene.Actions.Dodge && scene.Actions.Crouch);
+            scene.Run("Space LeftShift C");
+            Assert.False(scene.Actions.Jump || scene.Actions.Dodge);
+            Assert.True(scene.Actions.Crouch);
+        }
+
+        [Fact]
+        public void MouseTurnsTheTargetAndTheCameraLooksAtIt()
+        {
+            scene.Run("mouse=10,-5");
+            Assert.Equal(20, Scene.Yaw(scene.Target.transform.forward), 2);
+            Assert.Equal(10, Scene.Pitch(scene.Target.transform.forward), 2);
+            Vector3 toTarget = (scene.Target.transform.position - scene.Camera.transform.position).normalized;
+            Assert.Equal(0, (scene.Camera.transform.forward - toTarget).magnitude, 3);
+        }
+
+        [Fact]
+        public void PitchStaysWithinTheClamps()
+        {
+            scene.Run("mouse=0,-100");
+            Assert.Equal(60, Scene.Pitch(scene.Target.transform.forward), 2);
+            RunFrames(2, "mouse=0,100");
+            Assert.Equal(-30, Scene.Pitch(scene.Target.transform.forward), 2);
+        }
+
+        [Fact]
+        public void PlayerTurnsTowardTheAimOnlyWhileMoving()
+        {
+            scene.Run("mouse=45,0");
+            Assert.Equal(0, Scene.Yaw(scene.Player.transform.forward), 2);
+            scene.Run("W");
+            Assert.InRange(Scene.Yaw(scene.Player.transform.forward), 10, 30);
+        }
+
+        [Fact]
+        public void ProbesFollowThePlayerToTheGroundAndUnderTheCeiling()
+        {
+            scene.Run("");
+            Assert.True(scene.Actions.IsGrounded);
+            Assert.False(scene.Actions.IsCeiling);
+            scene.Player.transform.position = new Vector3(0, 0, 2);
+            scene.Run("");
+            Assert.True(scene.Actions.IsGrounded && scene.Actions.IsCeiling);
+            scene.Player.transform.position = new Vector3(0, 1, 8);
+            scene.Run("");
+            Assert.False(scene.Actions.IsGrounded || scene.Actions.IsCeiling);
+        }
+
+        [Fact]
+        public void ProbesSeeOnlyTheGroundLayer()
+        {
+            scene.Floor.layer = 0;
+            scene.Run("");
+            Assert.False(scene.Actions.IsGrounded);
+        }
+
+        [Fact]
+        public void GizmosDrawHittingRaysRedAndMissingRaysGreen()
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            scene.Run("gizmos");
+            Console.SetOut(console);
+            string[] rays = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(16, rays.Count(ray => ray.Contains("(0.00, -0.20, 0.00)") && ray.EndsWith(Color.red.ToString())));
+            Assert.Equal(7, rays.Count(ray => ray.Contains("(0.00, 0.50, 0.00)") && ray.EndsWith(Color.green.ToString())));
+        }
+
+        [Fact]
+        public void DodgeStatePushesAlongTheHeldDirectionAndClearsItsBool()
+        {
+            Animator animator = scene.Model.GetComponent<Animator>();
+            animator.SetBool("Dodge", true);
+            scene.Run("W");
+            Assert.Equal(10, scene.Player.GetComponent<Rigidbody>().velocity.z, 2);
+            RunFrames(20, "W");
+            Assert.False(animator.GetBool("Dodge"));
+        }
+
+        [Fact]
+        public void PropTurnsThirtyDegreesASecondAboutItsZAxis()
+        {
+            RunFrames(50, "");
+            Assert.Equal(30, scene.PropAngle(), 2);
+        }
+    }
+}
