@@ -29,7 +29,7 @@ namespace ProjectAsteroid.Host
             Inspect(Player.AddComponent<KeyboardInput>(), ("actionsData", Actions));
             Inspect(Player.AddComponent<CharacterRayCast>(), ("raycastEdgeSphere", new GameObject("ProbeSphere")),
                 ("layerMaskGround", (LayerMask)(1 << GroundLayer)), ("characterActions", Actions));
-            Player.AddComponent<CharacterController>();
+            Inspect(Player.AddComponent<CharacterController>(), ("characterActions", Actions));
             Model = Child("Model", Player, new Vector3(0, 0, 0));
             Model.AddComponent<Animator>().AddState(CharacterStateEnum.Dodge.ToString(), 0.3f,
                 Inspect(ScriptableObject.CreateInstance<CharacterStateDodge>(), ("characterActions", Actions)));
@@ -62,7 +62,7 @@ namespace ProjectAsteroid.Host
             Actions.CameraYAxisNegativeClamp = -30;
             Actions.CameraYAxisPositiveClamp = 60;
             Actions.PlayerSpeedRotation = 10;
-            Actions.GroundDistance = 0.2f;
+            Actions.GroundDistance = 0.3f;
             Actions.CeilingDistance = 0.5f;
             Actions.CapsuleResetCenter = 1;
             Actions.CapsuleResetHeight = 2;

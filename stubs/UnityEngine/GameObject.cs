@@ -80,6 +80,12 @@ namespace UnityEngine
             }
             return default;
         }
+
+        public T GetComponentInChildren<T>()
+        {
+            return new[] { GetComponent<T>() }.Concat(transform.children.Select(child => child.GetComponentInChildren<T>()))
+                .FirstOrDefault(component => component != null);
+        }
     }
 
     public class MonoBehaviour : Component

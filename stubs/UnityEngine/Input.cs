@@ -6,13 +6,13 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        Space = 32,
-        A = 97,
-        C = 99,
-        D = 100,
-        S = 115,
-        W = 119,
-        LeftShift = 304
+        Space,
+        A,
+        C,
+        D,
+        S,
+        W,
+        LeftShift
     }
 
     public static class Input

@@ -43,7 +43,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
     }
 
     public struct LayerMask
@@ -58,6 +57,8 @@ namespace UnityEngine
     {
         // Unity's default contact offset: a body this close above a top rests on it.
         private const float ContactOffset = 0.01f;
+        // Unity's default dynamic friction, slowing a body that slides on a top.
+        private const float Friction = 0.6f;
         private Vector3 force;
 
         public float mass { get; set; } = 1;
@@ -80,7 +81,9 @@ namespace UnityEngine
                 if (collider.gameObject != gameObject && velocity.y < 0 && Above(body, other) && body.min.y + move.y < other.max.y)
                 {
                     move.y = other.max.y - body.min.y;
-                    velocity = new Vector3(velocity.x, 0, velocity.z);
+                    Vector3 slide = new Vector3(velocity.x, 0, velocity.z);
+                    float speed = slide.magnitude;
+                    velocity = speed == 0 ? slide : slide * Math.Max(1 + Friction * Physics.gravity.y * step / speed, 0);
                 }
             }
             transform.position += move;
@@ -107,7 +110,7 @@ namespace UnityEngine
                 if ((layerMask & 1 << collider.gameObject.layer) != 0 && distance <= maxDistance
                     && (hitInfo.collider == null || distance < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { collider = collider, distance = distance.Value, point = origin + unit * distance.Value };
+                    hitInfo = new RaycastHit { collider = collider, distance = distance.Value };
                 }
             }
             return hitInfo.collider != null;

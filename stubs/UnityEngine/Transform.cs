@@ -1,10 +1,12 @@
 // Stand-in for Unity's engine, not Unity's code: a transform hierarchy without scale.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Transform : Component
     {
+        internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
         private Vector3 localPosition;
         private Quaternion localRotation = Quaternion.identity;
@@ -16,7 +18,9 @@ namespace UnityEngine
             {
                 Vector3 worldPosition = position;
                 Quaternion worldRotation = rotation;
+                parentTransform?.children.Remove(this);
                 parentTransform = value;
+                value?.children.Add(this);
                 position = worldPosition;
                 rotation = worldRotation;
             }

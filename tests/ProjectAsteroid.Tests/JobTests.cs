@@ -14,6 +14,8 @@ namespace ProjectAsteroid.Tests
     {
         private readonly Scene scene = new Scene();
 
+        private Vector3 Velocity => scene.Player.GetComponent<Rigidbody>().velocity;
+
         private void RunFrames(int count, string line)
         {
             for (int i = 0; i < count; i++)
@@ -101,19 +103,113 @@ namespace ProjectAsteroid.Tests
             scene.Run("gizmos");
             Console.SetOut(console);
             string[] rays = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(16, rays.Count(ray => ray.Contains("(0.00, -0.20, 0.00)") && ray.EndsWith(Color.red.ToString())));
+            Assert.Equal(16, rays.Count(ray => ray.Contains("(0.00, -0.30, 0.00)") && ray.EndsWith(Color.red.ToString())));
             Assert.Equal(7, rays.Count(ray => ray.Contains("(0.00, 0.50, 0.00)") && ray.EndsWith(Color.green.ToString())));
         }
 
         [Fact]
-        public void DodgeStatePushesAlongTheHeldDirectionAndClearsItsBool()
+        public void LeftShiftStartsTheDodgeThatPushesAlongTheHeldDirectionAndClearsItsBool()
         {
             Animator animator = scene.Model.GetComponent<Animator>();
-            animator.SetBool("Dodge", true);
             scene.Run("W");
-            Assert.Equal(10, scene.Player.GetComponent<Rigidbody>().velocity.z, 2);
+            scene.Run("W LeftShift");
+            Assert.True(animator.GetBool("Dodge"));
+            Assert.InRange(Velocity.z, 9.8f, 10);
             RunFrames(20, "W");
             Assert.False(animator.GetBool("Dodge"));
+        }
+
+        [Fact]
+        public void WalkMovesAlongTheFacingAtMoveSpeed()
+        {
+            scene.Player.transform.rotation = Quaternion.Euler(0, 90, 0);
+            scene.Run("mouse=45,0");
+            RunFrames(10, "W");
+            RunFrames(5, "D");
+            Assert.Equal(new Vector3(0.8f, 0, -0.4f).ToString(), scene.Player.transform.position.ToString());
+        }
+
+        [Fact]
+        public void OppositeKeysGiveNoMove()
+        {
+            RunFrames(5, "W S D A");
+            Assert.Equal(0, scene.Player.transform.position.magnitude, 4);
+        }
+
+        [Fact]
+        public void CrouchAndAirSlowTheWalk()
+        {
+            scene.Run("C W");
+            Assert.Equal(0.04f, scene.Player.transform.position.z, 4);
+            scene.Run("Space");
+            scene.Run("");
+            scene.Run("W");
+            Assert.False(scene.Actions.IsGrounded);
+            Assert.Equal(0.08f, scene.Player.transform.position.z, 4);
+        }
+
+        [Fact]
+        public void JumpPushesUpCountsAndLandsBackToNoJumps()
+        {
+            scene.Run("Space");
+            Assert.Equal(1, scene.Actions.CurrentJumps);
+            Assert.Equal(6 - 9.81f * Scene.FrameTime, Velocity.y, 3);
+            RunFrames(60, "");
+            Assert.Equal(0, scene.Player.transform.position.y, 3);
+            Assert.Equal(0, scene.Actions.CurrentJumps);
+        }
+
+        [Fact]
+        public void RisingAndFallingArePulledHarderByTheirMultipliers()
+        {
+            scene.Run("Space");
+            float rising = Velocity.y;
+            scene.Run("");
+            Assert.Equal(-2 * 9.81f * Scene.FrameTime, Velocity.y - rising, 2);
+            RunFrames(20, "");
+            float falling = Velocity.y;
+            scene.Run("");
+            Assert.Equal(-2.5f * 9.81f * Scene.FrameTime, Velocity.y - falling, 2);
+        }
+
+        [Fact]
+        public void AThirdJumpInTheAirDoesNothingUntilLanding()
+        {
+            scene.Run("Space");
+            scene.Run("");
+            scene.Run("Space");
+            scene.Run("");
+            float before = Velocity.y;
+            scene.Run("Space");
+            Assert.Equal(2, scene.Actions.CurrentJumps);
+            Assert.True(Velocity.y < before);
+            RunFrames(80, "");
+            scene.Run("Space");
+            Assert.Equal(1, scene.Actions.CurrentJumps);
+            Assert.True(Velocity.y > 0);
+        }
+
+        [Fact]
+        public void CrouchShrinksTheCapsuleAndReleaseResetsIt()
+        {
+            CapsuleCollider capsule = scene.Player.GetComponent<CapsuleCollider>();
+            scene.Run("C");
+            Assert.Equal((1, 0.5f), (capsule.height, capsule.center.y));
+            scene.Run("");
+            Assert.Equal((2, 1), (capsule.height, capsule.center.y));
+        }
+
+        [Fact]
+        public void UnderTheCeilingTheCapsuleStaysShrunkUntilPastIt()
+        {
+            CapsuleCollider capsule = scene.Player.GetComponent<CapsuleCollider>();
+            RunFrames(40, "C W");
+            scene.Run("W");
+            Assert.True(scene.Actions.IsCeiling);
+            Assert.Equal(1, capsule.height);
+            RunFrames(20, "W");
+            Assert.False(scene.Actions.IsCeiling);
+            Assert.Equal(2, capsule.height);
         }
 
         [Fact]
