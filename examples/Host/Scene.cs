@@ -19,6 +19,7 @@ namespace ProjectAsteroid.Host
         public Scene()
         {
             GameObject.ClearScene();
+            Input.SetFrame(new KeyCode[0], 0, 0);
             SetSettings();
             Floor = Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
             Ceiling = Box("Ceiling", new Vector3(0, 2.05f, 2), new Vector3(4, 0.5f, 1));
