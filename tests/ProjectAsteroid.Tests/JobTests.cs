@@ -81,6 +81,9 @@ namespace ProjectAsteroid.Tests
             scene.Player.transform.position = new Vector3(0, 0, 2);
             scene.Run("");
             Assert.True(scene.Actions.IsGrounded && scene.Actions.IsCeiling);
+            scene.Player.transform.position = new Vector3(0, 0, 1.2f);
+            scene.Run("");
+            Assert.True(scene.Actions.IsCeiling);
             scene.Player.transform.position = new Vector3(0, 1, 8);
             scene.Run("");
             Assert.False(scene.Actions.IsGrounded || scene.Actions.IsCeiling);
@@ -104,7 +107,7 @@ namespace ProjectAsteroid.Tests
             Console.SetOut(console);
             string[] rays = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(16, rays.Count(ray => ray.Contains("(0.00, -0.30, 0.00)") && ray.EndsWith(Color.red.ToString())));
-            Assert.Equal(7, rays.Count(ray => ray.Contains("(0.00, 0.50, 0.00)") && ray.EndsWith(Color.green.ToString())));
+            Assert.Equal(8, rays.Count(ray => ray.Contains("(0.00, 0.50, 0.00)") && ray.EndsWith(Color.green.ToString())));
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace ProjectAsteroid
             SetSpheresToTop(topFront, topBack, topLeft, topRight);
 
             BottomList(bottomFront, bottomBack, bottomLeft, bottomRight);
-            TopList(topBack, topLeft, topRight);
+            TopList(topFront, topBack, topLeft, topRight);
 
             float bottomBackFront, bottomLeftRight;
             BottomSpheresMagnitude(bottomFront, bottomBack, bottomLeft, bottomRight, out bottomBackFront, out bottomLeftRight);
@@ -81,8 +81,9 @@ namespace ProjectAsteroid
             bottomLeftRight = (bottomLeft.transform.position - bottomRight.transform.position).magnitude / 6;
         }
 
-        private void TopList(GameObject topBack, GameObject topLeft, GameObject topRight)
+        private void TopList(GameObject topFront, GameObject topBack, GameObject topLeft, GameObject topRight)
         {
+            topSpheres.Add(topFront);
             topSpheres.Add(topBack);
             topSpheres.Add(topLeft);
             topSpheres.Add(topRight);
