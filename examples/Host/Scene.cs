@@ -58,7 +58,7 @@ namespace ProjectAsteroid.Host
             Actions.LowJumpMultiplier = 2;
             Actions.FallMultiplier = 2.5f;
             Actions.MaxJumps = 2;
-            Actions.DodgeForce = 500;
+            Actions.DodgeForce = 200;
             Actions.RotationSpeed = 2;
             Actions.CameraYAxisNegativeClamp = -30;
             Actions.CameraYAxisPositiveClamp = 60;

@@ -117,7 +117,8 @@ namespace ProjectAsteroid.Tests
             scene.Run("W");
             scene.Run("W LeftShift");
             Assert.True(animator.GetBool("Dodge"));
-            Assert.InRange(Velocity.z, 9.8f, 10);
+            RunFrames(4, "W");
+            Assert.InRange(Velocity.z, 11, 12);
             RunFrames(20, "W");
             Assert.False(animator.GetBool("Dodge"));
         }

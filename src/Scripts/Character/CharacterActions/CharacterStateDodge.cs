@@ -16,7 +16,10 @@ namespace ProjectAsteroid
             dodgeForce = characterActions.DodgeForce;
             player = GameObject.FindWithTag("Player").GetComponent<Transform>();
             rigidbody = animator.GetComponentInParent<Rigidbody>();
+        }
 
+        public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
             if (characterActions.MoveForward)
             {
                 Vector3 dodgeDirectionYZero = player.GetComponent<Transform>().transform.forward;
@@ -62,10 +65,6 @@ namespace ProjectAsteroid
             }
         }
 
-        public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-
-        }
         public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             animator.SetBool(CharacterStateEnum.Dodge.ToString(), false);
