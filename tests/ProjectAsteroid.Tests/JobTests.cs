@@ -121,6 +121,10 @@ namespace ProjectAsteroid.Tests
             Assert.InRange(Velocity.z, 11, 12);
             RunFrames(20, "W");
             Assert.False(animator.GetBool("Dodge"));
+            float before = Velocity.z;
+            scene.Run("W LeftShift");
+            RunFrames(4, "W");
+            Assert.InRange(Velocity.z - before, 11, 12);
         }
 
         [Fact]

@@ -68,7 +68,7 @@ namespace ProjectAsteroid
         public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             animator.SetBool(CharacterStateEnum.Dodge.ToString(), false);
-            dodgeActionTimer = 0.5f;
+            dodgeActionTimer = 0.05f;
         }
         float dodgeActionTimer = 0.05f;
     }
