@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace ProjectAsteroid
@@ -22,44 +21,36 @@ namespace ProjectAsteroid
         {
             if (characterActions.MoveForward)
             {
-                Vector3 dodgeDirectionYZero = player.GetComponent<Transform>().transform.forward;
-
                 if (dodgeActionTimer > 0)
                 {
-                    rigidbody.AddForce(dodgeDirectionYZero * dodgeForce);
+                    rigidbody.AddForce(player.forward * dodgeForce);
                     dodgeActionTimer -= Time.deltaTime;
                 }
             }
 
             if (characterActions.MoveBack)
             {
-                Vector3 dodgeDirectionYZero2 = player.GetComponent<Transform>().transform.forward;
-
                 if (dodgeActionTimer > 0)
                 {
-                    rigidbody.AddForce(-dodgeDirectionYZero2 * dodgeForce);
+                    rigidbody.AddForce(-player.forward * dodgeForce);
                     dodgeActionTimer -= Time.deltaTime;
                 }
             }
 
             if (characterActions.MoveLeft)
             {
-                Vector3 dodgeDirectionYZero3 = player.GetComponent<Transform>().transform.right;
-
                 if (dodgeActionTimer > 0)
                 {
-                    rigidbody.AddForce(-dodgeDirectionYZero3 * dodgeForce);
+                    rigidbody.AddForce(-player.right * dodgeForce);
                     dodgeActionTimer -= Time.deltaTime;
                 }
             }
 
             if (characterActions.MoveRight)
             {
-                Vector3 dodgeDirectionYZero4 = player.GetComponent<Transform>().transform.right;
-
                 if (dodgeActionTimer > 0)
                 {
-                    rigidbody.AddForce(dodgeDirectionYZero4 * dodgeForce);
+                    rigidbody.AddForce(player.right * dodgeForce);
                     dodgeActionTimer -= Time.deltaTime;
                 }
             }
