@@ -9,7 +9,7 @@ namespace ProjectAsteroid
         [SerializeField] LayerMask layerMaskGround;
         [SerializeField] CharacterActionsData characterActions;
         
-        CapsuleCollider CapsuleCollider;
+        CapsuleCollider capsuleCollider;
 
         float front, back, left, right, bottom, top;
         float groundDistance, ceilingDistance;
@@ -48,10 +48,10 @@ namespace ProjectAsteroid
         {
             for (int i = 0; i < 4; i++)
             {
-                Vector3 sphere3Postion = topLeft.transform.position + Vector3.right * topLeftRight * i;
-                GameObject edgeSphere3 = CreateEdgeSphere(sphere3Postion);
-                edgeSphere3.transform.parent = transform;
-                topSpheres.Add(edgeSphere3);
+                Vector3 spherePosition = topLeft.transform.position + Vector3.right * topLeftRight * i;
+                GameObject edgeSphere = CreateEdgeSphere(spherePosition);
+                edgeSphere.transform.parent = transform;
+                topSpheres.Add(edgeSphere);
             }
         }
 
@@ -59,14 +59,14 @@ namespace ProjectAsteroid
         {
             for (int i = 0; i < 6; i++)
             {
-                Vector3 sphere3Postion = bottomBack.transform.position + Vector3.forward * bottomBackFront * i;
-                Vector3 sphere4Postion = bottomLeft.transform.position + Vector3.right * bottomLeftRight * i;
-                GameObject edgeSphere3 = CreateEdgeSphere(sphere3Postion);
-                GameObject edgeSphere4 = CreateEdgeSphere(sphere4Postion);
-                edgeSphere3.transform.parent = transform;
-                edgeSphere4.transform.parent = transform;
-                bottomSpheres.Add(edgeSphere3);
-                bottomSpheres.Add(edgeSphere4);
+                Vector3 backFrontSpherePosition = bottomBack.transform.position + Vector3.forward * bottomBackFront * i;
+                Vector3 leftRightSpherePosition = bottomLeft.transform.position + Vector3.right * bottomLeftRight * i;
+                GameObject backFrontSphere = CreateEdgeSphere(backFrontSpherePosition);
+                GameObject leftRightSphere = CreateEdgeSphere(leftRightSpherePosition);
+                backFrontSphere.transform.parent = transform;
+                leftRightSphere.transform.parent = transform;
+                bottomSpheres.Add(backFrontSphere);
+                bottomSpheres.Add(leftRightSphere);
             }
         }
 
@@ -131,13 +131,13 @@ namespace ProjectAsteroid
 
         private void GetColliderPositions()
         {
-            CapsuleCollider = GetComponent<CapsuleCollider>();
-            front = CapsuleCollider.bounds.center.z + CapsuleCollider.bounds.extents.z;
-            back = CapsuleCollider.bounds.center.z - CapsuleCollider.bounds.extents.z;
-            left = CapsuleCollider.bounds.center.x - CapsuleCollider.bounds.extents.x;
-            right = CapsuleCollider.bounds.center.x + CapsuleCollider.bounds.extents.x;
-            bottom = CapsuleCollider.bounds.center.y - CapsuleCollider.bounds.extents.y;
-            top = CapsuleCollider.bounds.center.y + CapsuleCollider.bounds.extents.y;
+            capsuleCollider = GetComponent<CapsuleCollider>();
+            front = capsuleCollider.bounds.center.z + capsuleCollider.bounds.extents.z;
+            back = capsuleCollider.bounds.center.z - capsuleCollider.bounds.extents.z;
+            left = capsuleCollider.bounds.center.x - capsuleCollider.bounds.extents.x;
+            right = capsuleCollider.bounds.center.x + capsuleCollider.bounds.extents.x;
+            bottom = capsuleCollider.bounds.center.y - capsuleCollider.bounds.extents.y;
+            top = capsuleCollider.bounds.center.y + capsuleCollider.bounds.extents.y;
         }
 
         private void AssignRayDistances()
@@ -207,10 +207,9 @@ namespace ProjectAsteroid
             return false;
         }
 
-        public GameObject CreateEdgeSphere(Vector3 spherePostion)
+        public GameObject CreateEdgeSphere(Vector3 spherePosition)
         {
-            GameObject edgeSphere = Instantiate(raycastEdgeSphere, spherePostion, Quaternion.identity);
-            return edgeSphere;
+            return Instantiate(raycastEdgeSphere, spherePosition, Quaternion.identity);
         }
     }
 }
